@@ -55,9 +55,10 @@ namespace Plugin.Settings
 
         private Dictionary<string, string> File(string fileName)
         {
-            if (!_files.TryGetValue(fileName ?? string.Empty, out var file))
+            var name = fileName ?? string.Empty;
+            if (!_files.TryGetValue(name, out var file))
             {
-                file = _files[fileName ?? string.Empty] = new Dictionary<string, string>();
+                file = _files[name] = new Dictionary<string, string>();
             }
 
             return file;
