@@ -68,6 +68,15 @@ namespace Component.Core.Forms.Tests
         }
 
         [Fact]
+        public void SelectedItemSetBeforeLeftText_HighlightsLeftOnceLeftTextMatches()
+        {
+            var toggle = new ToggleView { SelectedItem = "Yes", LeftText = "Yes", RightText = "No" };
+
+            Assert.Equal(toggle.SelectedBackgroundColor, toggle.FindByName<PancakeView>("LeftPancake").BackgroundColor);
+            Assert.Equal(toggle.NonSelectedBackgroundColor, toggle.FindByName<PancakeView>("RightPancake").BackgroundColor);
+        }
+
+        [Fact]
         public void ColourChange_RecoloursThePanelHoldingThatState()
         {
             _toggle.SelectedBackgroundColor = Color.Red;

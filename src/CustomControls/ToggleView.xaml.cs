@@ -6,7 +6,7 @@
  * straight to the control. The public colour properties flow one way into those models through
  * bindings set up in the constructor, so recolouring needs no panel lookup. Every change to
  * SelectedItem reaches SetSelectedState through its property-changed handler, whether it comes
- * from a tap, a binding or LeftText seeding it.
+ * from a tap, a binding or LeftText seeding it; a change to LeftText re-highlights too.
  */
 using System;
 using System.Windows.Input;
@@ -32,7 +32,7 @@ namespace Component.Core.Forms.CustomControls
 
         /// <summary>
         /// Its change handler seeds SelectedItem while that is still empty, so the left panel
-        /// starts selected.
+        /// starts selected; otherwise it re-highlights the panels.
         /// </summary>
         public static readonly BindableProperty LeftTextProperty =
             BindableProperty.Create(nameof(LeftText), typeof(string), typeof(ToggleView), string.Empty,
@@ -152,7 +152,7 @@ namespace Component.Core.Forms.CustomControls
         /// <summary>
         /// Example: with SelectedItem still at its empty default, setting LeftText to "Yes" makes
         /// SelectedItem "Yes", and that handler highlights the left panel; a SelectedItem that is
-        /// already chosen is kept.
+        /// already chosen is kept, and the panels are re-highlighted against the new LeftText.
         /// </summary>
         private static void LeftTextChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -161,6 +161,10 @@ namespace Component.Core.Forms.CustomControls
             {
                 thisObj.SelectedItem = (string)newValue;
             }        
+            else
+            {
+                thisObj.SetSelectedState();
+            }
         }
         #endregion
 
